@@ -30,7 +30,7 @@ public class SizeOptionButtonsManager : MonoBehaviour
     public void handleSizeOptionClick(Button b)
     {
         // Clicks outside a running round change nothing, not even the stored button.
-        if (gameManager.currentStatus != Status.S_Playing)
+        if (gameManager.currentStatus != GameManager.DialogStatus.ORDER)
         {
             return;
         }
