@@ -41,9 +41,7 @@ public static class Scenes {
     static void Landing () {
         new GameObject ("GameParam").AddComponent<GameParameters> ();
         MainCamera ();
-        GameObject manager = new GameObject ("PanelManager");
-        manager.AddComponent<AudioSource> ();
-        PanelManager panels = manager.AddComponent<PanelManager> ();
+        PanelManager panels = WithSound<PanelManager> ("PanelManager");
         panels.leftBtnSound = Asset<AudioClip> ("Left");
         panels.rightBtnSound = Asset<AudioClip> ("Right");
         panels.gameModeSelectionSound = Asset<AudioClip> ("ModeSelected");
@@ -72,19 +70,13 @@ public static class Scenes {
         // First, so that the cups exist when the managers look them up in Awake.
         new GameObject ("CupsResources").AddComponent<CupsResourcesManager> ();
         MainCamera ();
-        GameObject managerObject = new GameObject ("GameManager");
-        managerObject.AddComponent<AudioSource> ();
-        GameManager game = managerObject.AddComponent<GameManager> ();
+        GameManager game = WithSound<GameManager> ("GameManager");
 
-        GameObject order = new GameObject ("OrderOptionButtons");
-        order.AddComponent<AudioSource> ();
-        OrderOptionButtonsManager orderOptions = order.AddComponent<OrderOptionButtonsManager> ();
+        OrderOptionButtonsManager orderOptions = WithSound<OrderOptionButtonsManager> ("OrderOptionButtons");
         orderOptions.optionClickValidSound = Asset<AudioClip> ("OptionValid");
         orderOptions.optionClickInvalidSound = Asset<AudioClip> ("OptionInvalid");
         SizeOptionButtonsManager sizes = new GameObject ("SizeOptionButtons").AddComponent<SizeOptionButtonsManager> ();
-        GameObject action = new GameObject ("ActionButtons");
-        action.AddComponent<AudioSource> ();
-        ActionButtonsManager actions = action.AddComponent<ActionButtonsManager> ();
+        ActionButtonsManager actions = WithSound<ActionButtonsManager> ("ActionButtons");
         actions.menuOpenSound = Asset<AudioClip> ("MenuOpen");
         actions.menuCloseSound = Asset<AudioClip> ("MenuClose");
         GameObject optionObject = new GameObject ("OptionButtons");
@@ -163,9 +155,7 @@ public static class Scenes {
 
     static void Results () {
         MainCamera ();
-        GameObject manager = new GameObject ("ResultsManager");
-        manager.AddComponent<AudioSource> ();
-        ResultsManager results = manager.AddComponent<ResultsManager> ();
+        ResultsManager results = WithSound<ResultsManager> ("ResultsManager");
         results.goToMenuBtnSound = Asset<AudioClip> ("GoToMenu");
         results.playAgainBtnSound = Asset<AudioClip> ("PlayAgain");
 
@@ -203,6 +193,13 @@ public static class Scenes {
         Camera camera = new GameObject ("Main Camera").AddComponent<Camera> ();
         camera.orthographicSize = Screen.height / 2f;
         camera.aspect = Width / Screen.height;
+    }
+
+    /// <summary>An object with a sound source and the script that plays on it.</summary>
+    static T WithSound<T> (string name) where T : MonoBehaviour, new () {
+        GameObject o = new GameObject (name);
+        o.AddComponent<AudioSource> ();
+        return o.AddComponent<T> ();
     }
 
     static T Asset<T> (string name) where T : UnityEngine.Object, new () {

@@ -58,8 +58,8 @@ namespace UnityEngine {
             if (value && events.TryGetValue (name, out string[] methods)) {
                 Engine.NextFrame (() => {
                     foreach (string method in methods) {
-                        foreach (MonoBehaviour b in gameObject.components.OfType<MonoBehaviour> ().Where (b => gameObject.activeInHierarchy).ToList ()) {
-                            b.Send (method);
+                        if (gameObject.activeInHierarchy) {
+                            gameObject.components.OfType<MonoBehaviour> ().ToList ().ForEach (b => b.Send (method));
                         }
                     }
                 });
