@@ -50,6 +50,7 @@ public static class Host {
                 break;
             case "swipe" when numbers.Length == 4 && !numbers.Contains (float.NaN):
                 Touch (TouchPhase.Began, numbers[0], numbers[1]);
+                Touch (TouchPhase.Moved, numbers[2], numbers[3]);
                 Touch (TouchPhase.Ended, numbers[2], numbers[3]);
                 break;
             case "drag" when words.Length == 3 && !float.IsNaN (numbers[1]):

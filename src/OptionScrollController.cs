@@ -16,7 +16,7 @@ public class OptionScrollController : MonoBehaviour {
 
     bool dragging = false;
 
-    int buttonDist;
+    float buttonDist;
     int minButtonIndex;
 
     float xVelocity;
@@ -27,9 +27,8 @@ public class OptionScrollController : MonoBehaviour {
 	void Start () {
         distances = new float[buttons.Length];
 
-        // Assumes at least two buttons, evenly spaced along x; the gap is truncated to whole
-        // units, e.g. 212.7 becomes 212.
-        buttonDist = (int)Mathf.Abs(buttons[1].GetComponent<RectTransform>().anchoredPosition.x - buttons[0].GetComponent<RectTransform>().anchoredPosition.x);
+        // Assumes at least two buttons, evenly spaced along x, e.g. 212.7 units apart.
+        buttonDist = Mathf.Abs(buttons[1].GetComponent<RectTransform>().anchoredPosition.x - buttons[0].GetComponent<RectTransform>().anchoredPosition.x);
     }
 	
 	// Update is called once per frame
@@ -58,7 +57,7 @@ public class OptionScrollController : MonoBehaviour {
         }
     }
 
-    void LerpToButton(int position)
+    void LerpToButton(float position)
     {
         float newX = Mathf.SmoothDamp(optionScroll.anchoredPosition.x, position, ref xVelocity, smoothTime); 
 

@@ -157,15 +157,14 @@ public class Order
         //check options
         for (int i = 0; i < currentOrder.Length; i++)
         {
-            // servedOrder must have at least six entries, and an entry must not be null when the
-            // expected code is empty, or Equals below throws.
+            // servedOrder must have at least six entries; an unpicked (null) entry counts as empty.
             if ( string.IsNullOrEmpty(servedOrder[i]) && !string.IsNullOrEmpty(currentOrderStringsMap[i]))
             {
                 Debug.Log("on empty: " + servedOrder[i] + "--" + currentOrderStringsMap[i]);
                 return false;
             }
 
-            if ( !servedOrder[i].Equals( currentOrderStringsMap[i] ) )
+            if ( servedOrder[i] != null && !servedOrder[i].Equals( currentOrderStringsMap[i] ) )
             {
                 Debug.Log("options don't match: " + servedOrder[i] + " " + currentOrderStringsMap[i]);
                 return false;
@@ -206,7 +205,7 @@ public class Order
                 check[i + 1] = false;
             }
 
-            if (!servedOrder[i].Equals(currentOrderStringsMap[i]))
+            if (servedOrder[i] != null && !servedOrder[i].Equals(currentOrderStringsMap[i]))
             {
                 Debug.Log("options don't match: " + servedOrder[i] + " " + currentOrderStringsMap[i]);
                 check[i + 1] = false;

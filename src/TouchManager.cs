@@ -9,11 +9,15 @@ public class TouchManager : MonoBehaviour
     private Vector2 touchStartPos;
     private float touchStartTime;
     /// <summary>
-    /// Read when the component is created, so the threshold follows the screen height at that
-    /// moment, e.g. 960 px on a 1920 px screen.
+    /// Half the screen height, set in Start, e.g. 960 px on a 1920 px screen.
     /// </summary>
-    private float swipeDistThreshold = .5f * Screen.height;
+    private float swipeDistThreshold;
     private float swipeTimeThreshold = 1f;    // In seconds
+
+    void Start()
+    {
+        swipeDistThreshold = .5f * Screen.height;
+    }
 
     void Update()
     {
@@ -47,11 +51,10 @@ public class TouchManager : MonoBehaviour
 
             if (theTouch.phase == TouchPhase.Stationary || theTouch.phase == TouchPhase.Moved)
             {
-                // Drifting past the threshold before release keeps the touch from ever counting as
-                // a swipe.
+                // Passing the threshold before release keeps the touch a swipe.
                 if (Vector2.Distance(theTouch.position, touchStartPos) > swipeDistThreshold)
                 {
-                    couldBeSwipe = false;
+                    couldBeSwipe = true;
                 }
             }
         }

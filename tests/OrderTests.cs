@@ -28,7 +28,7 @@ public class OrderTests : Play {
     public void CheckOrderTakesTheRightCupAndMarksEveryWrongPart () {
         Order order = new Order ();
         (string size, string[] codes) = Parse (order.GenerateOrder ());
-        while (codes.All (c => c == string.Empty)) {
+        while (codes.All (c => c == string.Empty) || codes.All (c => c != string.Empty)) {
             (size, codes) = Parse (order.GenerateOrder ());
         }
         string cup = Scenes.Cups[System.Array.IndexOf (Order.Size, size)];
@@ -53,6 +53,15 @@ public class OrderTests : Play {
         Assert.False (order.CheckOrder (cup, missing));
         Assert.False (order.CheckOrder (otherCup, codes));
         Assert.False (order.CheckOrder (otherCup, missing, check));
+        Assert.Equal (Enumerable.Range (0, 7).Select (i => i != 0 && i != filled + 1), check);
+
+        // An unpicked (null) slot counts as empty, whether the order fills it or not.
+        string[] unpicked = (string[])codes.Clone ();
+        unpicked[System.Array.IndexOf (codes, string.Empty)] = null;
+        Assert.True (order.CheckOrder (cup, unpicked));
+        Assert.True (order.CheckOrder (cup, unpicked, check));
+        unpicked[filled] = null;
+        Assert.False (order.CheckOrder (otherCup, unpicked, check));
         Assert.Equal (Enumerable.Range (0, 7).Select (i => i != 0 && i != filled + 1), check);
     }
 }

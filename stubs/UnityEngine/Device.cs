@@ -47,8 +47,18 @@ namespace UnityEngine {
     }
 
     public static class Screen {
-        /// <summary>In pixels; set by the host.</summary>
-        public static int height { get; set; }
+        static int pixels;
+
+        /// <summary>In pixels; set by the host. Refused in a component's constructor or field initializers.</summary>
+        public static int height {
+            get {
+                if (Engine.constructing) {
+                    throw new System.InvalidOperationException ("Screen.height may not be read in a constructor or field initializer; read it in Awake or Start.");
+                }
+                return pixels;
+            }
+            set { pixels = value; }
+        }
     }
 
     public class Camera : Component {

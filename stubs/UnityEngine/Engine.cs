@@ -13,6 +13,8 @@ namespace UnityEngine {
         static readonly List<(int frame, MonoBehaviour owner, IEnumerator body)> routines = new List<(int, MonoBehaviour, IEnumerator)> ();
         static readonly List<(int frame, Action action)> later = new List<(int, Action)> ();
         static int frame;
+        /// <summary>While a component is made, when the engine refuses most of its API.</summary>
+        internal static bool constructing;
 
         /// <summary>Forgets every object, routine and asset, as a new start of the game would.</summary>
         public static void Reset () {
@@ -20,6 +22,7 @@ namespace UnityEngine {
             routines.Clear ();
             later.Clear ();
             frame = 0;
+            constructing = false;
             Time.time = 0f;
             Resources.assets.Clear ();
             Input.Clear ();

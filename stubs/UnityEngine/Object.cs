@@ -86,7 +86,9 @@ namespace UnityEngine {
 
         /// <summary>Adds a component; a RectTransform takes the plain Transform's place, as on a UI object.</summary>
         public T AddComponent<T> () where T : Component, new () {
+            Engine.constructing = true;
             T c = new T ();
+            Engine.constructing = false;
             c.gameObject = this;
             if (c is Transform t) {
                 components.Remove (transform);
