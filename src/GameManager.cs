@@ -203,7 +203,6 @@ public class GameManager : MonoBehaviour {
         // Every serve counts, good or bad; mistakes add one per false entry of orderCheckResult,
         // so one bad cup can add several.
         numOfCoffeeServed++;
-        string[] theOrder = orderOptionButtonsManager.GetCurrentOrder ();
         if (currentOrder.CheckOrder (selectedSize, orderOptionButtonsManager.GetCurrentOrder (), orderCheckResult)) {
             servedOrderResult = ServedOrderResult.GOOD;
             numOfPerfectCupsServed++;
@@ -252,7 +251,6 @@ public class GameManager : MonoBehaviour {
 
         float elapsedTime = 0.0f;
         Color tColor = orderText.color;
-        Color pColor = orderProgress.color;
 
         while (elapsedTime < duration) {
             elapsedTime += Time.deltaTime;
