@@ -18,7 +18,7 @@ public class OptionButtonsManager : MonoBehaviour {
 
     public GameObject sizeSelectionPrompt;
 
-    UnityEngine.UI.Button prevClick;
+    Button prevClick;
     bool optionSelectionClosed = true;
     float optionSelectionCloseVel;
     bool isAnimating = false;
