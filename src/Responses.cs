@@ -3,7 +3,7 @@ using UnityEngine;
 public class Responses {
 
     /// <summary>
-    /// A response is presumably picked from these lists at random. Each list should stay non-empty,
+    /// GameManager picks a response from these lists at random. Each list should stay non-empty,
     /// since picking from an empty list would fail.
     /// </summary>
     public static string[] Positive =
